@@ -144,10 +144,17 @@ public class GameTests
         Assert.Null(Find("Shit(Clone)"));
         Assert.Equal(new Vector3(0, -2, 0), Find("Player").transform.position);
         Assert.False(Player.LoseUI.activeSelf);
-        Run(148);
-        Assert.Empty(Bird1.shitPool);
-        Run(3);
-        Assert.Single(Bird1.shitPool);
+        Find("Player").transform.position = new Vector3(100, -2, 0);
+        var drops = new List<float>();
+        while (SceneTimer.time_cnt < 11)
+        {
+            Run(1);
+            if (Bird1.shitPool.Count > drops.Count)
+                drops.Add(SceneTimer.time_cnt);
+        }
+        Assert.InRange(drops[0], 3, 3.03f);
+        for (int i = 1; i < drops.Count; i++)
+            Assert.InRange(drops[i] - drops[i - 1], 0.97f, 3.03f);
     }
 
     [Fact]

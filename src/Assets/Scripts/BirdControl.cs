@@ -45,6 +45,8 @@ public class BirdControl : MonoBehaviour
 
         }
         nextFire = nextfireTIME;
+        fireRange = 1f;
+        fireRange2 = 3f;
         shitPool.Clear();
 
     }
