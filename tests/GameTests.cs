@@ -144,7 +144,7 @@ public class GameTests
         Assert.Null(Find("Shit(Clone)"));
         Assert.Equal(new Vector3(0, -2, 0), Find("Player").transform.position);
         Assert.False(Player.LoseUI.activeSelf);
-        Find("Player").transform.position = new Vector3(100, -2, 0);
+        MovePlayerAway();
         var drops = new List<float>();
         while (SceneTimer.time_cnt < 11)
         {
