@@ -23,13 +23,13 @@ public class BirdControl : MonoBehaviour
 
     Rigidbody2D rb2d;
 
-    Vector3 POint;
+    Vector3 targetPoint;
     // Start is called before the first frame update
     void Start()
     {
         nextFire = SceneTimer.time_cnt + fireRate;
         Random.InitState(System.Guid.NewGuid().GetHashCode());
-        POint = new Vector3(Random.Range(x_left, x_right), Random.Range(y_down, y_up), Time.deltaTime);
+        targetPoint = new Vector3(Random.Range(x_left, x_right), Random.Range(y_down, y_up), Time.deltaTime);
         rb2d = GetComponent<Rigidbody2D>();
     }
 
@@ -74,7 +74,7 @@ public class BirdControl : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (transform.position.x < POint.x)
+        if (transform.position.x < targetPoint.x)
         {
             anim.SetFloat("speed", 1.0f);
         }
@@ -87,14 +87,14 @@ public class BirdControl : MonoBehaviour
 
     void RandomMove()
     {
-        if (Vector3.Distance(transform.position, POint) < 0.1f)
+        if (Vector3.Distance(transform.position, targetPoint) < 0.1f)
         {
             x = Random.Range(x_left, x_right);
             y = Random.Range(y_down, y_up);
 
-            POint = new Vector3(x, y, -1);
+            targetPoint = new Vector3(x, y, -1);
         }
-        transform.position = Vector3.MoveTowards(transform.position, POint, Time.deltaTime * 4f);
+        transform.position = Vector3.MoveTowards(transform.position, targetPoint, Time.deltaTime * 4f);
 
     }
 
