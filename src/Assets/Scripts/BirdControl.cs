@@ -33,7 +33,7 @@ public class BirdControl : MonoBehaviour
         rb2d = GetComponent<Rigidbody2D>();
     }
 
-    public void ClearShit(float nextfireTIME)
+    public void ClearShit(float nextFireTime)
     {
         Debug.Log("" + shitPool.Count);
         for (int i = shitPool.Count - 1; i >= 0; i--)
@@ -44,7 +44,7 @@ public class BirdControl : MonoBehaviour
             }
 
         }
-        nextFire = nextfireTIME;
+        nextFire = nextFireTime;
         fireRange = 1f;
         fireRange2 = 3f;
         shitPool.Clear();
