@@ -8,7 +8,7 @@ public class SceneTimer : MonoBehaviour
     static bool bird_flag;
     static bool bird_flag2;
     public static float time_scale;
-    static int aa;
+    static int warning_step;
     public GameObject warning;
     public GameObject warning_sound;
     public GameObject bird_sound;
@@ -52,25 +52,25 @@ public class SceneTimer : MonoBehaviour
             Instantiate(bird_sound);
             bird_flag2 = true;
         }
-        if (time_cnt > 15f && aa == 0 )
+        if (time_cnt > 15f && warning_step == 0 )
         {
             warning.SetActive(true);
-            aa = aa + 1;
+            warning_step = warning_step + 1;
         }
-        if (time_cnt > 21f && aa == 1)
+        if (time_cnt > 21f && warning_step == 1)
         {
             warning.SetActive(false);
-            aa = aa + 1;
+            warning_step = warning_step + 1;
         }
-        if (time_cnt > 35f && aa == 2)
+        if (time_cnt > 35f && warning_step == 2)
         {
             warning.SetActive(true);
-            aa = aa + 1;
+            warning_step = warning_step + 1;
         }
-        if(time_cnt > 42f && aa == 3)
+        if(time_cnt > 42f && warning_step == 3)
         {
             warning.SetActive(false);
-            aa = aa + 1;
+            warning_step = warning_step + 1;
         }
     }
 
@@ -81,7 +81,7 @@ public class SceneTimer : MonoBehaviour
         bird_flag = false;
         bird_flag2 = false;
         time_cnt = 0f;
-        aa = 0;
+        warning_step = 0;
         warning.SetActive(false);
     }
     
